@@ -70,9 +70,8 @@ namespace Ixlelin.UserPanel
 		_XEventArgs.Data["LOOKUP_DATA"]		= _UID08032AV.ZZLookup;
 		_XEventArgs.Data["LOOKUP_COLUMN_NAME"]	= "TM_NO";
 		_UID08032AV.ZZPanels["UID08032A","lookup"]	= _UID08032AV.ZZLookup;
-		// This stores the lookup text as the column, not "TM_NO". On the next ACTIVETAB,
-		// ZZWebOption comes back non-empty, so the TM_NO fallback is not taken.
-		_UID08032AV.ZZPanels["UID08032A","column"]	= _UID08032AV.ZZLookup;		
+		// The column searched, TM_NO, is stored, so ACTIVETAB shows it chosen again.
+		_UID08032AV.ZZPanels["UID08032A","column"]	= "TM_NO";		
 		}		
 	} else if (cDefined_Code=="PICKUP")	{
 	// The event options arrive as base64-encoded key=value pairs separated by '|'. This matches
