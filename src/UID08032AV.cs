@@ -63,8 +63,9 @@ namespace Ixlelin.UserPanel
 	public void setValue()
 	{
 	foreach (PropertyInfo p in Mapped()) {
-	if (p.PropertyType!=typeof(DateTime)) p.SetValue(Entity, Value(p.Name), null);
-	else if (Value(p.Name)!="") p.SetValue(Entity, DateTime.Parse(Value(p.Name), CultureInfo.InvariantCulture), null);
+	String cValue	= Value(p.Name);
+	if (p.PropertyType!=typeof(DateTime)) p.SetValue(Entity, cValue, null);
+	else if (cValue!="") p.SetValue(Entity, DateTime.Parse(cValue, CultureInfo.InvariantCulture), null);
 	}
 	}
 	/// <summary>
