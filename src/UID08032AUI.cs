@@ -223,6 +223,7 @@ namespace Ixlelin.UserPanel
 	ZZTrace.Error(ZFILE_NAME,g);	
 	try{Trans.RollBack();} catch (Exception z) {ZZTrace.Error(ZFILE_NAME,z);}
 	} catch (Exception f) {
+	_UID08032AV.Exceptions.Add(new LogisticException(f.GetType().Name,f.Message,ZFILE_NAME));
 	ZZTrace.Error(ZFILE_NAME,f);	
 	try{Trans.RollBack();} catch (Exception) {}
 	} finally {

@@ -76,6 +76,7 @@ namespace Ixlelin.UserPanel.Tests
 	{
 		String cHref	= Regex.Match(Add(Key("P1"), "CP"), "id=\"pickup\" href=\"UID08032A.aspx\\?([^\"]*)\"").Groups[1].Value;
 		Assert.Equal("CP", Field(new UID08032ATests().Get(HttpUtility.HtmlDecode(cHref)), "COMP_CODE"));
+		Assert.Contains("FormatException", Errors(Get("ZZEventArgs=RETRIEVE:PICKUP&ZZEventOpts=abc")));
 	}
 
 	[Fact]
