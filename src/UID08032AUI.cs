@@ -239,7 +239,6 @@ namespace Ixlelin.UserPanel
 	{
 	_UID08032AV.OnInit(objHttpContext);		
 	DbName				= _UID08032AV.DbName;
-	DbName				= _UID08032AV.DbName;
 	this.ZZEventArgs		= _UID08032AV.ZZEventArgs;
 	base.ZZVIEW_STATUS_CODE		= _UID08032AV.ZZVIEW_STATUS_CODE;
 	_UID08032AM.ZZLOGON_ID		= _UID08032AV.ZZLOGON_ID;
