@@ -175,9 +175,7 @@ namespace Ixlelin.UserPanel
 		// then reads through the same Trans, so the deleted row is already gone from it.
 		UID08032AE	o_Entity	= _UID08032AM.Delete(_UID08032AV.Entity);
 		if (o_Entity.Exceptions.Count==0) {
-#region			UPDATED
 			Trans.Commit(); OnRetrieve("NEXT");
-#endregion
 			_UID08032AV.ZZVIEW_STATUS_CODE= _UID08032AV.ZZEventStatus;
 			_UID08032AV.ZZVIEW_STAGEU_CODE= _UID08032AV.ZZEventStage;
 			}									
