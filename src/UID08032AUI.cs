@@ -94,8 +94,8 @@ namespace Ixlelin.UserPanel
 	ZZTrace.Debug(ZFILE_NAME,"...123456...DATA_STATUS_CODE1 ");
 	UID08032AE 		o_Entity 	= _UID08032AM.Retrieves(_XEventArgs,i_Entity);	
 	ZZTrace.Debug(ZFILE_NAME,"...123456...DATA_STATUS_CODE2 "+o_Entity.DATA_STATUS_CODE);
-	foreach (LogisticException _Exceptions in o_Entity.Exceptions) {
-	ZZTrace.Debug(ZFILE_NAME,"...123456...Exceptions "+_Exceptions.Name+" - "+_Exceptions.Logistic+" - "+_Exceptions.Refx);
+	foreach (LogisticException _Exception in o_Entity.Exceptions) {
+	ZZTrace.Debug(ZFILE_NAME,"...123456...Exceptions "+_Exception.Name+" - "+_Exception.Logistic+" - "+_Exception.Refx);
 	}
 	ZZTrace.Debug(ZFILE_NAME,"...123456...Count "+o_Entity.Exceptions.Count);
 	ZZTrace.Debug(ZFILE_NAME,o_Entity.TM_NO);
@@ -137,8 +137,8 @@ namespace Ixlelin.UserPanel
 	{
 		UID08032AE	o_Entity	= _UID08032AM.Update(_UID08032AV.Entity);
 		ZZTrace.Debug(ZFILE_NAME,"...123456...DATA_STATUS_CODE2 "+o_Entity.DATA_STATUS_CODE);
-		foreach (LogisticException _Exceptions in o_Entity.Exceptions)	{
-		ZZTrace.Debug(ZFILE_NAME,"...123456...Exceptions "+_Exceptions.Name+" - "+_Exceptions.Logistic+" - "+_Exceptions.Refx);
+		foreach (LogisticException _Exception in o_Entity.Exceptions)	{
+		ZZTrace.Debug(ZFILE_NAME,"...123456...Exceptions "+_Exception.Name+" - "+_Exception.Logistic+" - "+_Exception.Refx);
 		}
 		ZZTrace.Debug(ZFILE_NAME,"...123456...Count "+o_Entity.Exceptions.Count);
 		if (o_Entity.Exceptions.Count==0)	{
@@ -157,8 +157,8 @@ namespace Ixlelin.UserPanel
 	{
 		UID08032AE o_Entity = _UID08032AM.AddNew(_UID08032AV.Entity);
 		ZZTrace.Debug(ZFILE_NAME,"...123456...DATA_STATUS_CODE2 "+o_Entity.DATA_STATUS_CODE);
-		foreach (LogisticException _Exceptions in o_Entity.Exceptions)	{
-		ZZTrace.Debug(ZFILE_NAME,"...123456...Exceptions "+_Exceptions.Name+" - "+_Exceptions.Logistic+" - "+_Exceptions.Refx);
+		foreach (LogisticException _Exception in o_Entity.Exceptions)	{
+		ZZTrace.Debug(ZFILE_NAME,"...123456...Exceptions "+_Exception.Name+" - "+_Exception.Logistic+" - "+_Exception.Refx);
 		}
 		ZZTrace.Debug(ZFILE_NAME,"...123456...Count "+o_Entity.Exceptions.Count);
 		if (o_Entity.Exceptions.Count==0) {
